@@ -52,6 +52,7 @@ namespace DrareTro
             }
             catch (System.Exception ex)
             {
+                labelOutput.Style = MetroFramework.MetroColorStyle.Purple;
                 labelOutput.Text += Environment.NewLine + "ERROR: " + ex.Message;
                 // A load failure ends the method with the exception message appended to the label.
                 return;
@@ -83,9 +84,7 @@ namespace DrareTro
 
             Application.DoEvents();
 
-            // Only the duplicate count decides the hint, so a file whose only findings are
-            // zero-size objects still gets the no-optimization message.
-            if (worldInfo.DuplicateObjects > 0)
+            if (worldInfo.DuplicateObjects > 0 || worldInfo.ZeroSizeObjects > 0)
             {
                 labelOutput.Style = MetroFramework.MetroColorStyle.Silver;
                 labelOutput.Text += Environment.NewLine + string.Format("Press 'Run' to optimze the file.", tbFile.Text);
@@ -129,6 +128,7 @@ namespace DrareTro
                 }
                 catch (System.Exception ex)
                 {
+                    labelOutput.Style = MetroFramework.MetroColorStyle.Purple;
                     labelOutput.Text += Environment.NewLine + "ERROR: " + ex.Message;
                     return;
                 }
@@ -167,8 +167,6 @@ namespace DrareTro
                     outputFilename = tbFile.Text.Substring(0, tbFile.Text.Length - 6) + "_xxx_clean_xxx.world";
                 }
 
-                // Both branches of the regroup choice set the output name, so it replaces the name
-                // chosen by the group branch above.
                 if (cbReGroupByMaterial.Checked)
                 {
                     outputFilename = tbFile.Text.Substring(0, tbFile.Text.Length - 6) + "_xxx_grouped_xxx.world";
@@ -176,10 +174,6 @@ namespace DrareTro
                     world.ReGroupByMaterial(null);
 
                     labelOutput.Text += Environment.NewLine + string.Format("Regrouped by material!");
-                }
-                else
-                {
-                    outputFilename = tbFile.Text.Substring(0, tbFile.Text.Length - 6) + "_xxx_clean_xxx.world";
                 }
 
                 if (cbWaterFix.Checked)

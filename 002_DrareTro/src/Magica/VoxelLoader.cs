@@ -83,7 +83,7 @@ namespace Magica
                             byte b = stream.ReadByte();
                             byte a = stream.ReadByte();
 
-                            Colors[i] = (ushort)(((r & 0x1F) << 10) | ((g & 0x1F) << 5) | (b & 0x1F));
+                            Colors[i] = (ushort)(((r >> 3) << 10) | ((g >> 3) << 5) | (b >> 3));
                         }
                         break;
 

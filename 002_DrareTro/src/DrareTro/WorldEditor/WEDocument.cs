@@ -116,6 +116,8 @@ namespace DrareTro.WorldEditor
                 }
             }
 
+            DetectWatermark(result);
+
             return result;
         }
         #endregion Analyze ...
@@ -434,6 +436,42 @@ namespace DrareTro.WorldEditor
             this.Objects = newList;
             this.Objects = newList;
             return watermarkCount;
+        }
+
+        /*
+         * read back what AddWatermarks lays down: a "Box" is bit 0, any other object bit 1,
+         * eight bits a character; the key is the shortest printable prefix repeated right after itself
+         */
+        private void DetectWatermark(WEDocumentInfo info)
+        {
+            var chars = new StringBuilder();
+            for (int i = 0; i + 8 <= this.Objects.Count; i += 8)
+            {
+                int c = 0;
+                for (int bit = 0; bit < 8; bit++)
+                {
+                    c = (c << 1) | (this.Objects[i + bit].Name == "Box" ? 0 : 1);
+                }
+                chars.Append((char)c);
+            }
+            string text = chars.ToString();
+
+            for (int length = 1; length * 2 <= text.Length && text[length - 1] >= 32 && text[length - 1] <= 126; length++)
+            {
+                string key = text.Substring(0, length);
+                int count = 0;
+                while ((count + 1) * length <= text.Length && text.Substring(count * length, length) == key)
+                {
+                    count++;
+                }
+                if (count >= 2)
+                {
+                    info.WatermarkDetected = true;
+                    info.Watermark = key;
+                    info.WatermarkCount = count;
+                    return;
+                }
+            }
         }
 
         #endregion Watermark ...

@@ -92,7 +92,7 @@ namespace DrareTro.WorldEditor
         {
             var c = new WEObject();
             c.Name = this.Name;
-            c.Position = offset == null ? this.Position : new double[] { Position[0] + offset[0], Position[1] + offset[1], Position[2] + offset[2] };
+            c.Position = offset == null || Position == null ? this.Position : new double[] { Position[0] + offset[0], Position[1] + offset[1], Position[2] + offset[2] };
             c.Rotation = this.Rotation;
             c.Scale = this.Scale;
             c.Color = this.Color;
