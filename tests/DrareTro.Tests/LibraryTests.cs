@@ -34,6 +34,12 @@ namespace DrareTro.Tests
             return "{'n':'group','objects':[" + string.Join(",", objects) + "]}";
         }
 
+        // A flat world with enough boxes and other objects for two "key" watermarks
+        protected static string[] BoxesAndBalls()
+        {
+            return Enumerable.Range(0, 25).Select(i => Obj("Box", i)).Concat(Enumerable.Range(0, 30).Select(i => Obj("Ball", i))).ToArray();
+        }
+
         protected string Write(string name, params string[] objects)
         {
             var path = Path.Combine(Folder, name + ".world");
@@ -88,9 +94,7 @@ namespace DrareTro.Tests
         [Fact]
         public void Watermark_IsReadBackByAnalyze()
         {
-            var boxes = Enumerable.Range(0, 25).Select(i => Obj("Box", i));
-            var others = Enumerable.Range(0, 30).Select(i => Obj("Ball", i));
-            var doc = WEDocument.Load(Write("marked", boxes.Concat(others).ToArray()));
+            var doc = WEDocument.Load(Write("marked", BoxesAndBalls()));
 
             int count = doc.AddWatermarks("key");
             var info = doc.Analyze(false, false);
@@ -99,7 +103,7 @@ namespace DrareTro.Tests
             Assert.True(info.WatermarkDetected);
             Assert.Equal("key", info.Watermark);
             Assert.Equal(count, info.WatermarkCount);
-            Assert.False(WEDocument.Load(Write("plain", boxes.Concat(others).ToArray())).Analyze(false, false).WatermarkDetected);
+            Assert.False(WEDocument.Load(Write("plain", BoxesAndBalls())).Analyze(false, false).WatermarkDetected);
         }
 
         private string WriteVox(string magic, int voxelCount)

@@ -86,7 +86,7 @@ namespace DrareTro.Tests
         [Fact]
         public void Analyse_StopsOnAWatermark()
         {
-            var path = Write("marked", Enumerable.Range(0, 20).Select(i => Obj("Box", i)).Concat(Enumerable.Range(0, 28).Select(i => Obj("Ball", i))).ToArray());
+            var path = Write("marked", BoxesAndBalls());
             var doc = WEDocument.Load(path);
             doc.AddWatermarks("key");
             doc.Save(path);
