@@ -94,7 +94,7 @@ namespace DrareTro.Tests
         [Fact]
         public void Watermark_IsReadBackByAnalyze()
         {
-            var doc = WEDocument.Load(Write("marked", BoxesAndBalls()));
+            var doc = WEDocument.Load(Write("marked", BoxesAndBalls().Append(Group(Obj("Cone", 99))).ToArray()));
 
             int count = doc.AddWatermarks("key");
             var info = doc.Analyze(false, false);
@@ -103,6 +103,7 @@ namespace DrareTro.Tests
             Assert.True(info.WatermarkDetected);
             Assert.Equal("key", info.Watermark);
             Assert.Equal(count, info.WatermarkCount);
+            Assert.Equal(56, info.TotalObjects);
             Assert.False(WEDocument.Load(Write("plain", BoxesAndBalls())).Analyze(false, false).WatermarkDetected);
         }
 

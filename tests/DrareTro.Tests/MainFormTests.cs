@@ -136,6 +136,9 @@ namespace DrareTro.Tests
             Assert.Equal(2, Saved("clean").Objects.Count);
             Press("btnRun", path, Ignore);
             Assert.Single(Saved("clean").Objects);
+
+            Press("btnRun", Write("town", Group(Group(Obj("Box", 1, color: "1,0,0"))), Group(Group(Obj("Box", 1, color: "0,0,1")))), Ignore);
+            Assert.Single(Saved("clean").Objects);
         }
 
         [Fact]
@@ -165,6 +168,12 @@ namespace DrareTro.Tests
             Assert.All(groups, g => Assert.True(g.IsGroup));
             Assert.Equal(new[] { 2, 1, 1 }, groups.Select(g => g.Objects.Count));
             Assert.All(groups, g => Assert.Single(g.Objects.Select(o => o.Material + string.Join(",", o.Color)).Distinct()));
+
+            Press("btnRun", Write("town", Obj("Box", 1), Group(Obj("Cone", 2), Obj("Ball", 4, material: "stone"))), Ignore, ReGroup);
+            groups = Saved("grouped").Objects;
+            Assert.Equal(2, groups.Count);
+            Assert.Equal(new[] { "group", "group" }, groups[0].Objects.Select(g => g.Name));
+            Assert.Equal("Box", Assert.Single(groups[1].Objects).Name);
         }
 
         [Fact]

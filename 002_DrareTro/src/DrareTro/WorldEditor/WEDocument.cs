@@ -245,7 +245,7 @@ namespace DrareTro.WorldEditor
                 }
             }
 
-            return allObjects.Count - uniqueObjects.Count;
+            return allObjects.Count(o => !o.IsGroup) - uniqueObjects.Count(o => !o.IsGroup);
         }
 
         public int RemoveAllGroups(bool shuffle = false)
@@ -290,6 +290,7 @@ namespace DrareTro.WorldEditor
                 if (obj.IsGroup)
                 {
                     ReGroupByMaterial(obj);
+                    container.Objects.Add(obj);
                 }
                 else
                 {
@@ -308,9 +309,9 @@ namespace DrareTro.WorldEditor
                 }
             }
 
-            this.Objects.AddRange(menu.Values.ToList());
+            container.Objects.AddRange(menu.Values.ToList());
 
-            return this.Objects.Count;
+            return container.Objects.Count;
         }
 
         #endregion GroupByMaterial ...
@@ -369,6 +370,10 @@ namespace DrareTro.WorldEditor
             int watermarkCount = 0;
             foreach (var obj in allObjects)
             {
+                if (obj.ContainerRef != this)
+                {
+                    continue;
+                }
                 if (obj.ObjectRef.Name == "Box")
                 {
                     stackBoxes.Push(obj.ObjectRef);

@@ -53,7 +53,7 @@ namespace DrareTro.WorldEditor
                         sb.Append(",");
                     }
                     first = false;
-                    sb.Append(obj.ToString());
+                    sb.Append(obj.GetComparableStringRepresentation(ignoreColorAndMaterial));
                 }
                 sb.Append("]");
             }
