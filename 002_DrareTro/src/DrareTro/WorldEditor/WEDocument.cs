@@ -363,24 +363,19 @@ namespace DrareTro.WorldEditor
 
         public int AddWatermarks(string key)
         {
-            List<WEObjectRef> allObjects = FindAllObjects(new List<WEObjectRef>(), this, false);
             var stackBoxes = new Stack<WEObject>();
             var stackOthers = new Stack<WEObject>();
             var newList = new List<WEObject>();
             int watermarkCount = 0;
-            foreach (var obj in allObjects)
+            foreach (var obj in this.Objects)
             {
-                if (obj.ContainerRef != this)
+                if (obj.Name == "Box")
                 {
-                    continue;
-                }
-                if (obj.ObjectRef.Name == "Box")
-                {
-                    stackBoxes.Push(obj.ObjectRef);
+                    stackBoxes.Push(obj);
                 }
                 else
                 {
-                    stackOthers.Push(obj.ObjectRef);
+                    stackOthers.Push(obj);
                 }
             }
 
