@@ -129,7 +129,7 @@ namespace DrareTro
             this.cbRemoveAllGroups.TabIndex = 6;
             this.cbRemoveAllGroups.Text = "remove all groups";
             this.cbRemoveAllGroups.UseVisualStyleBackColor = true;
-            this.cbRemoveAllGroups.CheckedChanged += new System.EventHandler(this.cbWatermark_CheckedChanged);
+            this.cbRemoveAllGroups.CheckedChanged += new System.EventHandler(this.cbRemoveAllGroups_CheckedChanged);
             // 
             // cbDetectZeroSizeObjects
             // 

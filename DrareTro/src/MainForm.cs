@@ -1,6 +1,6 @@
 /*
  * Loads a world document from the path in the text box, reports counts from its analysis, and on
- * Run writes a cleaned copy next to the original. Analyse and Optimze each reload the file
+ * Run writes a cleaned copy next to the original. Analyse and Optimize each reload the file
  * themselves, so they share no document state; only the checkboxes and the output label link them.
  * Choosing a file runs Analyse automatically, but Run also works without a prior analysis. The
  * label's colour shows state: orange while working, purple on error, silver after analysis, blue
@@ -102,7 +102,7 @@ namespace DrareTro
         /// save. Exceptions from these steps reach the outer catch, which also prints the inner
         /// exception's message when there is one.
         /// </summary>
-        private void Optimze()
+        private void Optimize()
         {
             labelOutput.Style = MetroFramework.MetroColorStyle.Orange;
 
@@ -233,14 +233,14 @@ namespace DrareTro
         /// </summary>
         private void btnRun_Click(object sender, EventArgs e)
         {
-            this.Optimze();
+            this.Optimize();
         }
 
         /// <summary>
         /// Wired to the remove-all-groups checkbox; like the other empty handlers here, toggling an
         /// option does nothing until Analyse or Run reads it.
         /// </summary>
-        private void cbWatermark_CheckedChanged(object sender, EventArgs e)
+        private void cbRemoveAllGroups_CheckedChanged(object sender, EventArgs e)
         {
 
         }

@@ -62,11 +62,11 @@ namespace Magica
                         break;
 
                     case "XYZI":
-                        int Count = stream.ReadInt32();
-                        if (Count < 0 || Count > Remaining(stream) / 4)
+                        int count = stream.ReadInt32();
+                        if (count < 0 || count > Remaining(stream) / 4)
                             throw new InvalidDataException("Voxel count exceeds the available data.");
 
-                        Data = new MagicaVoxelData[Count];
+                        Data = new MagicaVoxelData[count];
                         for (int i = 0; i < Data.Length; i++)
                         {
                             Data[i] = new MagicaVoxelData(stream, subsample);

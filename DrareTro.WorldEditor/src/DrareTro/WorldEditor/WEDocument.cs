@@ -194,7 +194,7 @@ namespace DrareTro.WorldEditor
             return false;
         }
 
-        public int RemoveZeroSizeObjects(bool @checked)
+        public int RemoveZeroSizeObjects(bool ignoreColorAndMaterial)
         {
             List<WEObjectRef> allObjects = FindAllObjects(new List<WEObjectRef>(), this, false);
             int removedCount = 0;
@@ -281,7 +281,7 @@ namespace DrareTro.WorldEditor
                 container = this;
             }
 
-            var menu = new Dictionary<string, WEObject>();
+            var materialGroups = new Dictionary<string, WEObject>();
 
             var objectsBefore = container.Objects;
             container.Objects = new List<WEObject>();
@@ -301,15 +301,15 @@ namespace DrareTro.WorldEditor
                         (int)Math.Round(Math.Min(255, (255 * color[1]))),
                         (int)Math.Round(Math.Min(255, (255 * color[2])))));
                     var key = material + hex;
-                    if (!menu.ContainsKey(key))
+                    if (!materialGroups.ContainsKey(key))
                     {
-                        menu.Add(key, new WEObject { Name = "group", Objects = new List<WEObject>() });
+                        materialGroups.Add(key, new WEObject { Name = "group", Objects = new List<WEObject>() });
                     }
-                    menu[key].Objects.Add(obj);
+                    materialGroups[key].Objects.Add(obj);
                 }
             }
 
-            container.Objects.AddRange(menu.Values.ToList());
+            container.Objects.AddRange(materialGroups.Values.ToList());
 
             return container.Objects.Count;
         }
