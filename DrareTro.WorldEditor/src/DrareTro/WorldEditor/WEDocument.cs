@@ -434,7 +434,6 @@ namespace DrareTro.WorldEditor
             leftover.Shuffle();
             newList.AddRange(leftover);
             this.Objects = newList;
-            this.Objects = newList;
             return watermarkCount;
         }
 
@@ -495,8 +494,7 @@ namespace DrareTro.WorldEditor
 
         public override string ToString()
         {
-            var data = JsonConvert.SerializeObject(this, Formatting.None, new JsonSerializerSettings { NullValueHandling = NullValueHandling.Ignore });
-            return data;
+            return JsonConvert.SerializeObject(this, Formatting.None, new JsonSerializerSettings { NullValueHandling = NullValueHandling.Ignore });
         }
 
         public static WEDocument Load(string fileName)
